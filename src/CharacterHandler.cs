@@ -34,7 +34,7 @@ public class CharacterHandler : MonoBehaviour {
 	EffectScript _ef;
 
 	void Awake(){
-		for (int i = 0; i < _character.Length - 1; i++) {
+		for (int i = 0; i < _character.Length; i++) {
 			_character [i].SetActive (false);
 		}
 
@@ -131,6 +131,7 @@ public class CharacterHandler : MonoBehaviour {
 		_ef._OnSetEffect3 ();
 		Invoke ("stopAnimation", 1f);
 		Invoke ("_setAnimSpeed",3);
+		_actionButton [2].gameObject.GetComponent<Button> ().interactable = false;
 		_actionButton [2].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount = 1.0f;
 		StartCoroutine (Button3Progress (2));
 	}
@@ -139,6 +140,7 @@ public class CharacterHandler : MonoBehaviour {
 		Debug.Log ("Action4 Performing..");
 		_anim.SetLayerWeight (MagicLayer,1);
 		_isAction4 = true;
+		_ef._OnSetEffect4 ();
 		Invoke ("stopAnimation", 1f);
 		_actionButton [3].gameObject.GetComponent<Button> ().interactable = false;
 		_actionButton [3].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount = 1.0f;

@@ -19,7 +19,7 @@ public class EffectScript : MonoBehaviour {
 	/// Effects start hidden, and the _OnSetEffect methods show them when a move is pressed.
 	/// </summary>
 	void Awake(){
-		for (int i = 0; i < effArray.Length-1; i++) {
+		for (int i = 0; i < effArray.Length; i++) {
 			effArray [i].SetActive (false);
 		}
 
