@@ -172,11 +172,11 @@ public class JobTests {
 			("_ActiveCharacterEffect_2", 1, e => e.CharacterEffect), ("_ActiveCharacterEffect_3", 2, e => e.CharacterEffect),
 			("_ActiveCharacterEffect2_2", 1, e => e.CharacterEffect2), ("_ActiveCharacterEffect2_3", 2, e => e.CharacterEffect2),
 			("_ActiveCharacterEffect_5", 4, e => e.CharacterEffect), ("_ActiveCharacterEffect_5", 7, e => e.CharacterEffect) };
-		foreach (var animationEvent in events) {
-			var effect = animationEvent.effect (slots [animationEvent.slot].GetComponent<RFX4_EffectEvent> ());
-			Assert.False (effect.activeSelf);
-			Hero.SendMessage (animationEvent.name);
-			Assert.True (effect.activeSelf, animationEvent.name);
+		var effects = Array.ConvertAll (events, e => e.effect (slots [e.slot].GetComponent<RFX4_EffectEvent> ()));
+		Assert.All (effects, effect => Assert.False (effect.activeSelf));
+		for (int i = 0; i < events.Length; i++) {
+			Hero.SendMessage (events [i].name);
+			Assert.True (effects [i].activeSelf, events [i].name);
 		}
 	}
 
