@@ -33,8 +33,8 @@ static class Program {
 	static string Do(string[] word){
 		string command = word.Length > 0 ? word [0] : "";
 		int n = word.Length > 1 && int.TryParse (word [1], out var number) ? number : -1;
-		if (command == "wait" && word.Length > 1) {
-			Host.Pass (float.Parse (word [1], CultureInfo.InvariantCulture));
+		if (command == "wait" && word.Length > 1 && float.TryParse (word [1], CultureInfo.InvariantCulture, out var seconds)) {
+			Host.Pass (seconds);
 			return null;
 		}
 		var scene = Array.IndexOf (mainLines, command) >= 0 ? "Main" : Array.IndexOf (playLines, command) >= 0 ? "GamePlay" : null;
@@ -95,7 +95,12 @@ static class Program {
 		return shown.Count == 0 ? "none" : string.Join (" ", shown);
 	}
 
+	static UnityEngine.Object shownScene;
+
 	static void Show(){
+		UnityEngine.Object scene = Host.SceneName == "Main" ? Scenes.picker : Scenes.handler;
+		if (scene != shownScene) Console.WriteLine ("  scene " + Host.SceneName + " loaded");
+		shownScene = scene;
 		Console.Write ("  [" + Host.SceneName + "] ");
 		if (Host.SceneName == "Main") {
 			Console.WriteLine ("picker " + (Scenes.picker.gameObject.activeSelf ? "shown" : "hidden") + ", heroes shown: " + Shown (Scenes.picker.character, 0)
