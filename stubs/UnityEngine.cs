@@ -222,7 +222,6 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 	}
 
 	public static class Debug {
@@ -441,7 +440,6 @@ namespace UnityEngine {
 		static void Frame (){
 			frame++;
 			now += Step;
-			Time.time = (float)now;
 			Time.deltaTime = Step;
 			const double early = 1e-6;
 			Starts ();
