@@ -31,6 +31,8 @@ public class EnemyDamageCalculate : MonoBehaviour {
 		if (col.gameObject.CompareTag ("Enemy") && isEnabel == true) {
 			
 			Debug.Log ("Name===" + col.gameObject.name);
+			health = 0;
+			_anim = null;
 
 			// The collider may sit on the enemy root or on a child, so the parent search covers
 			// hits on child colliders.
@@ -50,8 +52,8 @@ public class EnemyDamageCalculate : MonoBehaviour {
 				_anim = col.gameObject.GetComponentInParent<Animator> ();
 			}
 
-			// If no controller was found, health still holds the value from an earlier hit.
-			if (health != 0) {
+			// No pulse without a controller (health stays 0) or an animator on this enemy.
+			if (health != 0 && _anim) {
 				StartCoroutine (CalculteHealth (_anim, index));
 			}
 		}

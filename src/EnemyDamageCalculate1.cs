@@ -42,6 +42,8 @@ public class EnemyDamageCalculate1 : MonoBehaviour {
 		// Unity stops this coroutine if the zone's object is deactivated during the wait, and then
 		// no damage is applied.
 		yield return new WaitForSeconds (1f);
+		// Each hit holds its own animator, so hits that overlap pulse their own enemies.
+		Animator _anim = null;
 
 		// The controller can be on the hit object or one of its parents. The first match found
 		// takes the 50-point reduction.
@@ -61,6 +63,7 @@ public class EnemyDamageCalculate1 : MonoBehaviour {
 			_anim = col.gameObject.GetComponentInParent<Animator> ();
 		}
 
+		if (!_anim) yield break;
 		Debug.Log ("Calling this...");
 		yield return new WaitForSeconds (0);
 		_anim.SetBool ("IsDead1", true);

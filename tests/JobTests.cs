@@ -224,6 +224,19 @@ public class JobTests {
 		Assert.True (IsDead1);
 		Host.Pass (0.1f);
 		Assert.False (IsDead1);
+
+		// A second enemy touches the zone 0.04 s after the first: each pulse ends on its own enemy.
+		var other = new GameObject ("Enemy2");
+		other.tag = "Enemy";
+		other.AddComponent<v_AIController> ();
+		var otherAnimator = other.AddComponent<Animator> ();
+		Slot (2).SendMessage ("OnTriggerEnter", EnemyCollider);
+		Host.Pass (0.04f);
+		Slot (2).SendMessage ("OnTriggerEnter", other.AddComponent<Collider> ());
+		Host.Pass (1.2f);
+		Assert.Equal (100, Health);
+		Assert.False (IsDead1);
+		Assert.False (otherAnimator.GetBool ("IsDead1"));
 	}
 
 	[Fact]
