@@ -186,11 +186,10 @@ public class CharacterHandler : MonoBehaviour {
 	IEnumerator Button1Progress(int index){
 		yield return new WaitForSeconds (0.2f);
 		float amount = _actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount;
-		int currentIndex = index;
 		if (amount > 0.0f) {
 			amount -= 0.05f;
 			_actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount = amount;
-			StartCoroutine (Button1Progress (currentIndex));
+			StartCoroutine (Button1Progress (index));
 		} else {
 			_actionButton [0].gameObject.GetComponent<Button> ().interactable = true;
 			StopCoroutine ("Button1Progress");
@@ -205,11 +204,10 @@ public class CharacterHandler : MonoBehaviour {
 	IEnumerator Button2Progress(int index){
 		yield return new WaitForSeconds (0.3f);
 		float amount = _actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount;
-		int currentIndex = index;
 		if (amount > 0.0f) {
 			amount -= 0.03f;
 			_actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount = amount;
-			StartCoroutine (Button2Progress (currentIndex));
+			StartCoroutine (Button2Progress (index));
 		} else {
 			_actionButton [index].gameObject.GetComponent<Button> ().interactable = true;
 			StopCoroutine ("Button2Progress");
@@ -219,11 +217,10 @@ public class CharacterHandler : MonoBehaviour {
 	IEnumerator Button3Progress(int index){
 		yield return new WaitForSeconds (0.3f);
 		float amount = _actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount;
-		int currentIndex = index;
 		if (amount > 0.0f) {
 			amount -= 0.03f;
 			_actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount = amount;
-			StartCoroutine (Button3Progress (currentIndex));
+			StartCoroutine (Button3Progress (index));
 		} else {
 			_actionButton [index].gameObject.GetComponent<Button> ().interactable = true;
 			StopCoroutine ("Button3Progress");
@@ -233,11 +230,10 @@ public class CharacterHandler : MonoBehaviour {
 	IEnumerator Button4Progress(int index){
 		yield return new WaitForSeconds (0.3f);
 		float amount = _actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount;
-		int currentIndex = index;
 		if (amount > 0.0f) {
 			amount -= 0.03f;
 			_actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount = amount;
-			StartCoroutine (Button4Progress (currentIndex));
+			StartCoroutine (Button4Progress (index));
 		} else {
 			_actionButton [index].gameObject.GetComponent<Button> ().interactable = true;
 			StopCoroutine ("Button4Progress");
@@ -247,11 +243,10 @@ public class CharacterHandler : MonoBehaviour {
 	IEnumerator Button5Progress(int index){
 		yield return new WaitForSeconds (0.3f);
 		float amount = _actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount;
-		int currentIndex = index;
 		if (amount > 0.0f) {
 			amount -= 0.03f;
 			_actionButton [index].transform.GetChild (0).gameObject.GetComponent<Image> ().fillAmount = amount;
-			StartCoroutine (Button5Progress (currentIndex));
+			StartCoroutine (Button5Progress (index));
 		} else {
 			_actionButton [index].gameObject.GetComponent<Button> ().interactable = true;
 			StopCoroutine ("Button5Progress");
