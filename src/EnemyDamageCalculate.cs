@@ -54,7 +54,7 @@ public class EnemyDamageCalculate : MonoBehaviour {
 
 			// No pulse without a controller (health stays 0) or an animator on this enemy.
 			if (health != 0 && _anim) {
-				StartCoroutine (CalculteHealth (_anim, index));
+				StartCoroutine (PulseIsDead1 (_anim, index));
 			}
 		}
 	}
@@ -62,7 +62,7 @@ public class EnemyDamageCalculate : MonoBehaviour {
 	/// <summary>
 	/// Holds IsDead1 true for 0.1 s so the animator sees a short pulse rather than a lasting state.
 	/// </summary>
-	IEnumerator CalculteHealth(Animator _anim ,int ind){
+	IEnumerator PulseIsDead1(Animator _anim ,int ind){
 
 		Debug.Log ("Calling this...");
 		yield return new WaitForSeconds (0);
