@@ -30,15 +30,15 @@ static class Program {
 	}
 
 	// Carries out one line; returns what to say when it can't be done.
-	static string Do(string[] word){
-		string command = word.Length > 0 ? word [0] : "";
-		int n = word.Length > 1 && int.TryParse (word [1], out var number) ? number : -1;
-		if (command == "wait" && word.Length > 1 && float.TryParse (word [1], CultureInfo.InvariantCulture, out var seconds)) {
+	static string Do(string[] words){
+		string command = words.Length > 0 ? words [0] : "";
+		int n = words.Length > 1 && int.TryParse (words [1], out var number) ? number : -1;
+		if (command == "wait" && words.Length > 1 && float.TryParse (words [1], CultureInfo.InvariantCulture, out var seconds)) {
 			Host.Pass (seconds);
 			return null;
 		}
 		var scene = Array.IndexOf (mainLines, command) >= 0 ? "Main" : Array.IndexOf (playLines, command) >= 0 ? "GamePlay" : null;
-		if (scene == null) return "unknown line: " + string.Join (" ", word);
+		if (scene == null) return "unknown line: " + string.Join (" ", words);
 		if (scene != Host.SceneName) return "the scene " + Host.SceneName + " can't take " + command;
 
 		var picker = Scenes.picker.gameObject;
@@ -68,8 +68,8 @@ static class Program {
 			Scenes.handler.gameObject.SendMessage ("ChangeCharter");
 			return null;
 		case "event":
-			if (word.Length < 2 || typeof (EffectScript).GetMethod (word [1]) == null) return "the hero's animation has no such event";
-			Hero ().SendMessage (word [1]);
+			if (words.Length < 2 || typeof (EffectScript).GetMethod (words [1]) == null) return "the hero's animation has no such event";
+			Hero ().SendMessage (words [1]);
 			return null;
 		}
 		// The enemy meets a spell: physics only touches active objects.

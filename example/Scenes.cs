@@ -76,23 +76,23 @@ public static class Scenes {
 		effects.posEffect2.position = new Vector3 (0, 1, 2);
 		effects.posEffect4 = Child ("PosEffect4", hero).transform;
 		effects.posEffect4.position = new Vector3 (0, 2, 4);
-		var slot = effects.effArray = new GameObject[8];
+		var slots = effects.effArray = new GameObject[8];
 		for (int i = 0; i < 8; i++) {
-			slot [i] = Child ("Effect" + (i + 1), hero);
+			slots [i] = Child ("Effect" + (i + 1), hero);
 			if (i == 3) continue;
-			var effectEvent = slot [i].AddComponent<RFX4_EffectEvent> ();
-			effectEvent.Effect = Child ("Effect", slot [i], false);
-			effectEvent.CharacterEffect = Child ("CharacterEffect", slot [i], false);
-			effectEvent.CharacterEffect2 = Child ("CharacterEffect2", slot [i], false);
+			var effectEvent = slots [i].AddComponent<RFX4_EffectEvent> ();
+			effectEvent.Effect = Child ("Effect", slots [i], false);
+			effectEvent.CharacterEffect = Child ("CharacterEffect", slots [i], false);
+			effectEvent.CharacterEffect2 = Child ("CharacterEffect2", slots [i], false);
 		}
 
-		slot [0].AddComponent<Rigidbody> ();
-		slot [0].AddComponent<MeshRenderer> ();
-		slot [0].AddComponent<RFX4_ReplaceModelOnCollision> ().PhysicsObjects = Child ("PhysicsObjects", slot [0]);
-		slot [1].AddComponent<EnemyDamageCalculate> ();
-		slot [2].AddComponent<EnemyDamageCalculate1> ();
-		slot [3].AddComponent<RFX4_RotateAround> ().RotateVector = new Vector3 (0, 90, 0);
-		slot [4].AddComponent<RFX4_StartDelay> ().ActivatedGameObject = Child ("Delayed", slot [4]);
+		slots [0].AddComponent<Rigidbody> ();
+		slots [0].AddComponent<MeshRenderer> ();
+		slots [0].AddComponent<RFX4_ReplaceModelOnCollision> ().PhysicsObjects = Child ("PhysicsObjects", slots [0]);
+		slots [1].AddComponent<EnemyDamageCalculate> ();
+		slots [2].AddComponent<EnemyDamageCalculate1> ();
+		slots [3].AddComponent<RFX4_RotateAround> ().RotateVector = new Vector3 (0, 90, 0);
+		slots [4].AddComponent<RFX4_StartDelay> ().ActivatedGameObject = Child ("Delayed", slots [4]);
 		return hero;
 	}
 
