@@ -7,10 +7,10 @@ using UnityEngine.UI;
 using Invector;
 using Xunit;
 
-// The jobs in shared/JOBS.md, run through the scenes that the start builds.
-public class JobTests {
+// What the scripts do, run through the scenes that the start builds.
+public class ScriptTests {
 
-	public JobTests(){
+	public ScriptTests(){
 		Scenes.Register ();
 		PlayerPrefs.DeleteAll ();
 	}
